@@ -9,7 +9,7 @@ namespace MS3Config {
     using obbeVo.Diagnostics;
     using obbeVo.Common;
     using obbeVo.WinForms;
-    using obbeVo.WinForms.GP;
+    using static obbeVo.WinForms.GP;
 
     
     public class OptionsForm : Form {
@@ -243,7 +243,7 @@ namespace MS3Config {
         private void uiRestoreStockImageArchive_Click(object sender, EventArgs e) {
             if (MessageBox.Show("This action will permanently over-write your images with the included MS3 Config images ... Continue?", "Warning", MessageBoxButtons.YesNo, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1) == DialogResult.Yes) {
                 FilePath tempFile = new FilePath(MainForm.MS3CInstallPath, "MS3Config.dat");
-                tempFile.Copy(new FilePath(MainForm.SpbMS3InstallPath), true);
+                tempFile.Copy(new FilePath(MainForm.SpbMS3InstallPath, "MS3Config.dat"), true);
 
                 // The old editor is dropped and collected before a new one opens the same archive
                 // path.
@@ -312,16 +312,16 @@ namespace MS3Config {
                             File.Copy(new FilePath(MainForm.MS3CInstallPath, "MS3Config.dat"), new FilePath(MainForm.SpbMS3InstallPath, "MS3Config.dat"));
                         }
 
-                        G.Inc();
+                        G.Increment();
 
                         if (!new FilePath(MainForm.SpbMS3InstallPath, "qa_layouts.dat").Exists || !new FilePath(MainForm.SpbMS3InstallPath, "MS3Config.dat").Exists) {
                             throw new FileNotFoundException();
                         }
-                        G.Inc();
+                        G.Increment();
 
                         File.Copy(new FilePath(MainForm.SpbMS3InstallPath, "qa_layouts.dat"), new FilePath(MainForm.MS3CInstallPath, "backupa"), true);
                         File.Copy(new FilePath(MainForm.SpbMS3InstallPath, "MS3Config.dat"), new FilePath(MainForm.MS3CInstallPath, "backupb"), true);
-                        G.Inc();
+                        G.Increment();
 
                         // The editor is reverted before serializing, so the backup holds its saved
                         // state rather than unsaved edits.
@@ -334,7 +334,7 @@ namespace MS3Config {
                         MainForm.PCEditor.SerializeSelf(XD.DocumentElement);
 
                         XD.Save(new FilePath(MainForm.MS3CInstallPath, "backupc"));
-                        G.Inc();
+                        G.Increment();
 
                     } catch (Exception E) {
                         MessageBox.Show("Failed");
@@ -361,17 +361,17 @@ namespace MS3Config {
                         if (!new FilePath(MainForm.MS3CInstallPath, "backupa").Exists && !new FilePath(MainForm.MS3CInstallPath, "backupb").Exists) {
                             throw new FileNotFoundException();
                         }
-                        G.Inc();
+                        G.Increment();
 
                         if (new FilePath(MainForm.MS3CInstallPath, "backupa").Exists) {
                             File.Copy(new FilePath(MainForm.MS3CInstallPath, "backupa"), new FilePath(MainForm.SpbMS3InstallPath, "qa_layouts.dat"), true);
                         }
-                        G.Inc();
+                        G.Increment();
 
                         if (new FilePath(MainForm.MS3CInstallPath, "backupb").Exists) {
                             File.Copy(new FilePath(MainForm.MS3CInstallPath, "backupb"), new FilePath(MainForm.SpbMS3InstallPath, "MS3Config.dat"), true);
                         }
-                        G.Inc();
+                        G.Increment();
 
                         XmlDocument XD = new XmlDocument();
                         XD.Load(new FilePath(MainForm.MS3CInstallPath, "backupc"));
@@ -379,7 +379,7 @@ namespace MS3Config {
                         // element, which matches how the backup wrote it.
                         MainForm.PCEditor.DeSerializeSelf(XD.DocumentElement.FirstChild);
                         MainForm.PCEditor.Flush();
-                        G.Inc();
+                        G.Increment();
 
                     } catch (Exception E) {
                         MessageBox.Show("Failed");

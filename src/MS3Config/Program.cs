@@ -32,6 +32,7 @@ namespace MS3Config {
 									pe.Enabled = false;
 								}
 								GP.Inc();
+								panelEditorCollection.Flush();
 								panelEditorCollection.Expanded = false;
 								GP.Inc();
 

@@ -101,7 +101,7 @@ namespace obbeVo.Diagnostics
     }
     private static void OpenStream()
     {
-      string path = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase) + @"\" + FileName;
+      string path = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + @"\" + FileName;
       // The old log is removed on first open, so each run starts with an empty file.
       File.Delete(path);
 

@@ -10,17 +10,9 @@ namespace obbeVo.Diagnostics
         {
             string[] sTraces;
 
-            try
-            {
-                // The stack text comes from a thrown exception. Lines are split on CRLF, "at "
-                // prefixes are removed and blanks are dropped.
-                throw new Exception();
-            }
-            catch (Exception e)
-            {
-                char[] sep = { '%' };
-                sTraces = e.StackTrace.Replace("\r\n", "%").Split(sep);
-            }
+            // The stack text comes from System.Diagnostics.StackTrace. Lines are split on the
+            // platform's new line, "at " prefixes are removed and blanks are dropped.
+            sTraces = new System.Diagnostics.StackTrace().ToString().Split(new string[] { Environment.NewLine }, StringSplitOptions.None);
 
             System.Collections.ArrayList tempArray = new System.Collections.ArrayList();
 
@@ -49,8 +41,7 @@ namespace obbeVo.Diagnostics
         /// </summary>
         public StackTraceCF(string buffer)
         {
-            char[] sep = { '%' };
-            string[] sTraces = buffer.Replace("\r\n", "%").Split(sep);
+            string[] sTraces = buffer.Split(new string[] { Environment.NewLine }, StringSplitOptions.None);
             System.Collections.ArrayList tempArray = new System.Collections.ArrayList();
 
             for (int sIndex = 0; sIndex < sTraces.Count(); sIndex++)

@@ -512,7 +512,7 @@ namespace obbeVo.WinForms
 			uiRenameBox.Focus();
 			// Only the base name is preselected, so typing keeps the extension. For "photo.jpg",
 			// characters 0..4 ("photo") are selected.
-			uiRenameBox.Select(0, path.FileWithoutExtension.Length);
+			uiRenameBox.Select(0, path.FileWithoutExtension.Full.Length);
 		}
 
 		/// <summary>
