@@ -64,6 +64,12 @@ namespace MS3Config
       UpdateColor();
     }
 
+    private void ColorPickerForm_Closing(object sender, CancelEventArgs e)
+    {
+      // The picker has no buttons: closing it accepts the colour, as the device's ok button does.
+      DialogResult = DialogResult.OK;
+    }
+
     protected override void Dispose(bool disposing)
     {
       if (disposing && components != null)
@@ -212,6 +218,7 @@ namespace MS3Config
       this.MinimizeBox = false;
       this.Name = "ColorPickerForm";
       this.Text = "Choose a color";
+      this.Closing += new System.ComponentModel.CancelEventHandler(this.ColorPickerForm_Closing);
       this.uiMainPanel.ResumeLayout(false);
       this.uiColorPanel.ResumeLayout(false);
       this.ResumeLayout(false);

@@ -102,6 +102,11 @@ namespace MS3Config
             XmlDocument Index = new XmlDocument();
             Index.Load(IndexPath);
             DeSerializeSelf(Index.DocumentElement);
+        }
+
+        public override void DeSerializeSelf(XmlNode root, bool traverse)
+        {
+            base.DeSerializeSelf(root, traverse);
             _loaded = true;
         }
 

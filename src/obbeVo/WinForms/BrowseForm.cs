@@ -412,6 +412,8 @@ namespace obbeVo.WinForms
 						// This assumes the selection has not changed while renaming; the LostFocus
 						// handler keeps focus in the box while it is visible.
 						uiFileList.Items[uiFileList.SelectedIndices[0]].Text = uiRenameBox.Text;
+						// The item and the selection take the moved path.
+						files[uiFileList.Items[uiFileList.SelectedIndices[0]]] = Selected = oldPath;
 					}
 					uiRenameBox.Hide();
 				} else
