@@ -78,6 +78,11 @@ namespace MS3Config
         private void menuOptions_Click(object sender, EventArgs e)
         {
             new OptionsForm().ShowDialog();
+
+            // The restores end with Application.Exit, which closes this window. Under Mono the
+            // dialog's loop takes the quit it posts, so the program is ended here.
+            if (IsDisposed)
+                Environment.Exit(0);
         }
 
         private void menuExit_Click(object sender, EventArgs e)

@@ -69,6 +69,15 @@ public class BrowseFormTests
             Harness.OnDialog(form => Key(form, (char)27));
             Assert.Equal(DialogResult.Cancel, browse.ShowDialog());
         }
+        // From the default root, the folders below the first level are listed too.
+        using (BrowseForm browse = new BrowseForm())
+        {
+            Harness.Click(browse, "BrowseForm_Load");
+            string first = Harness.Bin.Split('/')[1];
+            TreeNode top = Harness.Get<TreeView>(browse, "uiFolderTree").Nodes[0].Nodes.Cast<TreeNode>().First(node => node.Text.EndsWith(first));
+            top.Expand();
+            Assert.Contains(top.Nodes.Cast<TreeNode>(), node => node.Text.EndsWith(Harness.Bin.Split('/')[2]));
+        }
         Assert.Equal(new[] { "a.bmp", "new.txt" }, Directory.GetFiles(root).Select(Path.GetFileName).OrderBy(name => name));
     }
 }

@@ -54,6 +54,22 @@ public class SkinTests
     }
 
     [Fact]
+    public void FlushWritesTheIndexWhenTheThumbnailsComeFromTheCache()
+    {
+        using (Harness.Open(false))
+        {
+            SkinEditor skin = MainForm.SEditor;
+            skin.RefreshChildren();
+            skin.RefreshChildren();
+            skin["Night"].Name = "Midnight";
+
+            skin.Flush();
+            Assert.False(skin.Changed);
+            Assert.NotNull(Harness.Entry(Harness.Images, "Index.xml").SelectSingleNode("skin/items/item/Bitmap[@Name='Midnight']"));
+        }
+    }
+
+    [Fact]
     public void FlushOfAnImageInNeitherCacheNorArchiveLeavesTheArchiveAndKeepsTheChange()
     {
         using (Harness.Open(false))

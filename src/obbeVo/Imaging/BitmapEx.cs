@@ -39,13 +39,13 @@ namespace obbeVo.Imaging
         }
 
         /// <summary>
-        /// Loads the file scaled to fit inside Bounds, keeping its aspect.
+        /// Loads the file scaled to fit inside Bounds, keeping its aspect, still tied to the file.
         /// </summary>
         public static BitmapEx LoadScaledBitmap(FilePath Path, Size Bounds)
         {
             using (BitmapEx Full = new BitmapEx(Path))
             {
-                return Full.ResizeConstrained(Bounds);
+                return new BitmapEx(Full.ResizeConstrained(Bounds), Path);
             }
         }
 

@@ -129,7 +129,8 @@ namespace obbeVo.WinForms
 
 		private void SetDefaults()
 		{
-			RootFolder = @"\";
+			// The file system's root: "\" on the device, "/" here.
+			RootFolder = System.IO.Path.DirectorySeparatorChar.ToString();
 			ImageExtensions = new List<string>();
 			ImageExtensions.Add(".bmp");
 			ImageExtensions.Add(".jpg");
