@@ -104,6 +104,16 @@ namespace MS3Config
             return new AttributeChange();
         }
 
+        /// <summary>
+        /// Makes the pending values the stored ones once the layouts are written
+        /// </summary>
+        public void Flush()
+        {
+            foreach (AttributeChange Change in this)
+                Change.Flush();
+            _changed = false;
+        }
+
         public override XmlNode SerializeSelf(XmlNode Parent, bool Traverse)
         {
             XmlDocument D = Parent.OwnerDocument;

@@ -145,12 +145,6 @@ namespace MS3Config
                     }
                     GP.Inc();
 
-                    foreach (PanelEditor Background in BackgroundPanels)
-                    {
-                        foreach (PanelEditor.AttributeChange Change in Background)
-                            Change.Flush();
-                    }
-
                     // The index is written to the cache first, the archive takes it from there.
                     XmlDocument Index = new XmlDocument();
                     Index.AppendChild(SerializeSelf(Index.CreateElement("Root")));
@@ -161,6 +155,9 @@ namespace MS3Config
                     using (new GP.Block(GPI, "Writing", Archive))
                         Archive.Save();
 
+                    // Reached only when every step succeeded. On failure the panels stay marked as changed.
+                    foreach (PanelEditor Panel in this)
+                        Panel.Flush();
                     _changed = false;
                     Archive.Dispose();
                 }
