@@ -8,7 +8,7 @@ namespace obbeVo.Win32
     /// </summary>
     public static class Registry
     {
-        public const int ERROR_FILE_NOT_FOUND = 2;
+        const int ERROR_FILE_NOT_FOUND = 2;
 
         public static readonly RegistryKey HKLM = Microsoft.Win32.Registry.LocalMachine;
 
