@@ -136,6 +136,7 @@ namespace MS3Config {
             // 
             this.uiChooseImageEditor.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
+            this.uiChooseImageEditor.Font = new System.Drawing.Font("Tahoma", 7F, System.Drawing.FontStyle.Bold);
             this.uiChooseImageEditor.Location = new System.Drawing.Point(18, 125);
             this.uiChooseImageEditor.Name = "uiChooseImageEditor";
             this.uiChooseImageEditor.Size = new System.Drawing.Size(445, 40);
@@ -156,6 +157,7 @@ namespace MS3Config {
             // 
             this.uiRestore.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
+            this.uiRestore.Font = new System.Drawing.Font("Tahoma", 7F, System.Drawing.FontStyle.Bold);
             this.uiRestore.Location = new System.Drawing.Point(7, 53);
             this.uiRestore.Name = "uiRestore";
             this.uiRestore.Size = new System.Drawing.Size(445, 40);
@@ -167,6 +169,7 @@ namespace MS3Config {
             // 
             this.uiBackup.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
+            this.uiBackup.Font = new System.Drawing.Font("Tahoma", 7F, System.Drawing.FontStyle.Bold);
             this.uiBackup.Location = new System.Drawing.Point(7, 7);
             this.uiBackup.Name = "uiBackup";
             this.uiBackup.Size = new System.Drawing.Size(445, 40);
@@ -194,6 +197,7 @@ namespace MS3Config {
             // uiRestoreSpbDefault
             // 
             this.uiRestoreSpbDefault.Enabled = false;
+            this.uiRestoreSpbDefault.Font = new System.Drawing.Font("Tahoma", 7F, System.Drawing.FontStyle.Bold);
             this.uiRestoreSpbDefault.Location = new System.Drawing.Point(7, 99);
             this.uiRestoreSpbDefault.Name = "uiRestoreSpbDefault";
             this.uiRestoreSpbDefault.Size = new System.Drawing.Size(466, 40);
@@ -202,6 +206,7 @@ namespace MS3Config {
             // 
             // uiRestoreStockPanelStates
             // 
+            this.uiRestoreStockPanelStates.Font = new System.Drawing.Font("Tahoma", 7F, System.Drawing.FontStyle.Bold);
             this.uiRestoreStockPanelStates.Location = new System.Drawing.Point(7, 53);
             this.uiRestoreStockPanelStates.Name = "uiRestoreStockPanelStates";
             this.uiRestoreStockPanelStates.Size = new System.Drawing.Size(466, 40);
@@ -211,6 +216,7 @@ namespace MS3Config {
             // 
             // uiRestoreStockImageArchive
             // 
+            this.uiRestoreStockImageArchive.Font = new System.Drawing.Font("Tahoma", 7F, System.Drawing.FontStyle.Bold);
             this.uiRestoreStockImageArchive.Location = new System.Drawing.Point(7, 7);
             this.uiRestoreStockImageArchive.Name = "uiRestoreStockImageArchive";
             this.uiRestoreStockImageArchive.Size = new System.Drawing.Size(466, 40);
