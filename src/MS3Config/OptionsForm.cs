@@ -257,6 +257,9 @@ namespace MS3Config {
                 GC.Collect();
 
                 MainForm.SEditor = new SkinEditor(new FilePath(MainForm.SpbMS3InstallPath, "MS3Config.dat"), MainForm.MS3CCachePath);
+                // Cached images and thumbnails would outlive the restored archive, so the next start
+                // works from an empty cache.
+                MainForm.MS3CCachePath.Delete();
 
                 MessageBox.Show("Complete, re-starting. . .");
                 
@@ -397,7 +400,8 @@ namespace MS3Config {
             }
 
             // Exiting forces a restart, so the rest of the program reloads from the restored
-            // files.
+            // files, with an empty cache.
+            MainForm.MS3CCachePath.Delete();
             MessageBox.Show("Complete, re-starting. . .");
             
             Application.Exit();

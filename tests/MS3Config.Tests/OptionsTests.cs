@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Microsoft.Win32;
 using MS3Config;
 using obbeVo.Common;
+using obbeVo.Imaging;
 using obbeVo.WinForms;
 using Xunit;
 
@@ -21,6 +22,7 @@ public class OptionsTests
             byte[] layouts = File.ReadAllBytes(Harness.Layouts);
             Harness.Answer(DialogResult.OK);
             Harness.Click(options, "uiBackup_Click");
+            ResizeNight(form);
 
             File.Delete(Harness.Layouts);
             File.WriteAllText(Harness.Images, "");
@@ -38,6 +40,7 @@ public class OptionsTests
             using (RegistryKey panel = Registry.LocalMachine.OpenSubKey(Panels + @"\3"))
                 Assert.Equal(":CALENDAR", panel.GetValue("Name"));
         }
+        AfterANewStartNightIsStock().Dispose();
     }
 
     [Fact]
@@ -46,11 +49,16 @@ public class OptionsTests
         using (MainForm form = Harness.Open())
         using (OptionsForm options = new OptionsForm())
         {
-            File.WriteAllText(Harness.Images, "");
+            ResizeNight(form);
+            Harness.Click(form, "menuSave_Click");
             Harness.OnDialog(warning => { Harness.Answer(DialogResult.OK); warning.DialogResult = DialogResult.Yes; });
             Harness.Click(options, "uiRestoreStockImageArchive_Click");
             Assert.Equal(File.ReadAllBytes(Path.Combine(Harness.Bin, "MS3Config.dat")), File.ReadAllBytes(Harness.Images));
+        }
 
+        using (MainForm form = AfterANewStartNightIsStock())
+        using (OptionsForm options = new OptionsForm())
+        {
             MainForm.PEColl.Remove(MainForm.PEColl.BackgroundPanels[0]);
             MainForm.PEColl.Flush();
             Harness.OnDialog(warning => { Harness.Answer(DialogResult.OK); warning.DialogResult = DialogResult.Yes; });
@@ -58,6 +66,31 @@ public class OptionsTests
             Assert.Equal(2, MainForm.PEColl.BackgroundPanels.Count);
             Assert.Equal(2, Harness.Entry(Harness.Layouts, "MS3CPanelStates.xml").SelectNodes("//PanelEditor[@Type='Background']").Count);
         }
+    }
+
+    /// <summary>
+    /// Night resized in the cache, as Image > Constrained resize leaves it.
+    /// </summary>
+    static void ResizeNight(MainForm form)
+    {
+        Harness.Select(Harness.Get<SkinImageListView>(form, "uiImageList"), "Night");
+        Harness.OnDialog(input => { ((TextInputPopUp)input).InputText = "100,80"; input.DialogResult = DialogResult.OK; });
+        Harness.Click(form, "menuResize_Click");
+        Assert.Equal(new Size(100, 80), MainForm.SEditor["Night"].ImageSize);
+    }
+
+    /// <summary>
+    /// The main window started again on the restored shell, with Night read as the archive holds it.
+    /// </summary>
+    static MainForm AfterANewStartNightIsStock()
+    {
+        MainForm form = new MainForm();
+        form.Show();
+        Application.DoEvents();
+        Assert.Equal(new Size(48, 64), MainForm.SEditor["Night"].ImageSize);
+        using (BitmapEx image = MainForm.SEditor["Night"].GetImage())
+            Assert.Equal(new Size(48, 64), image.Size);
+        return form;
     }
 
     [Fact]
