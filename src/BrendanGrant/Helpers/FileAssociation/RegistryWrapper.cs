@@ -20,14 +20,16 @@ namespace BrendanGrant.Helpers.FileAssociation
 			for (int i = 0; i < segments.Length; i++)
 			{
 				// Any missing segment returns null instead of throwing.
+				RegistryKey parentKey = baseKey;
 				baseKey = baseKey.OpenSubKey(segments[i]);
+				if (i > 0) parentKey.Close();
 
 				if (baseKey == null) return null;
 
 				// Last one, see if the value name is there
 				if (i == (segments.Length - 1))
 				{
-					return baseKey.GetValue(valueName, null);
+					using (baseKey) return baseKey.GetValue(valueName, null);
 				}
 			}
 
@@ -83,7 +85,7 @@ namespace BrendanGrant.Helpers.FileAssociation
 							}
 							else if (kind == RegistryValueKind.Binary)
 							{
-								uint x = (uint)value;
+								uint x = Convert.ToUInt32(value);
 
                           // Little-endian byte order; e.g. 0x12345678 becomes 78 56 34 12.
                           byte[] b = new byte[4];
@@ -96,7 +98,7 @@ namespace BrendanGrant.Helpers.FileAssociation
 							else if (kind == RegistryValueKind.String)
 							{
 								// Stored as "x" plus eight hex digits; e.g. 255 gives "x000000FF".
-								baseKey.SetValue(valueName, "x" + ((uint)value).ToString("X8"));
+								baseKey.SetValue(valueName, "x" + Convert.ToUInt32(value).ToString("X8"));
 							}
 						}
 					}
@@ -107,6 +109,7 @@ namespace BrendanGrant.Helpers.FileAssociation
 					}
 				}
 
+				if (i > 0) parentKey.Close();
 				parentKey = baseKey;
 			}
 
@@ -125,7 +128,9 @@ namespace BrendanGrant.Helpers.FileAssociation
 			// Walk the tree.
 			for (int i = 0; i < segments.Length; i++)
 			{
+				RegistryKey parentKey = baseKey;
 				baseKey = baseKey.OpenSubKey(segments[i], true);
+				if (i > 0) parentKey.Close();
 
 				if (baseKey == null) return;
 
@@ -134,6 +139,7 @@ namespace BrendanGrant.Helpers.FileAssociation
 				{
 					// false makes a missing value a no-op rather than an error.
 					baseKey.DeleteValue(valueName, false);
+					baseKey.Close();
 				}
 			}
 		}
