@@ -115,6 +115,8 @@ namespace MS3Config {
 				int i;
 				if ((i = GetImageIndex(item)) != -1) {
 					item.ImageIndex = i;
+				} else {
+					item.ImageIndex = -1;
 				}
 			}
 		}

@@ -310,7 +310,7 @@ namespace MS3Config {
         /// message. Files already copied stay in place.
         /// </summary>
         private void uiBackup_Click(object sender, System.EventArgs e) {
-            using (Block G = new Block(GPI, "Backing up theme files", 3)) {
+            using (Block G = new Block(GPI, "Backing up theme files", 4)) {
                 using (GL.Block L = new GL.Block()) {
 
                     try {

@@ -80,9 +80,10 @@ namespace MS3Config
             using (new GL.Block())
             using (new GP.Block(GPI, "Refreshing thumbnails", this.Count))
             {
-                // This re-reads Index.xml from the archive and rebuilds the children, so imports
-                // and renames not yet flushed are dropped before refreshing.
-                InitializeIndex();
+                // A revert re-reads Index.xml from the archive and rebuilds the children, so
+                // imports and renames not yet flushed are dropped before refreshing.
+                if (type == RefreshType.RevertImageAndThumb)
+                    InitializeIndex();
 
                 foreach (SkinImageHandler SIH in this)
                 {
@@ -194,6 +195,7 @@ namespace MS3Config
             using (new GL.Block())
             using (new GP.Block(GPI, "Saving skin archive", 4))
             {
+                ZipFile Archive = null;
                 try
                 {
                     // Update the index xml with any changes we have made...
@@ -213,7 +215,7 @@ namespace MS3Config
 
                     // Updage the archive & clean it up
                     // This is currently quite a slow process on the device, take care that all resources are flushed as quickly as possible
-                    ZipFile Archive = new ZipFile(_path);
+                    Archive = new ZipFile(_path);
                     Archive.Password = "ARCHIVE_PASSWORD_PLACEHOLDER";
 
                     GP.Inc();
@@ -243,9 +245,9 @@ namespace MS3Config
                     // Reached only when every step succeeded. On failure the skin stays marked as
                     // changed.
                     _changed = false; // mark us as updated!
-                    Archive.Dispose();
                 }
                 catch (Exception E) { GL.Post("Failed to pack skin archive", E); }
+                finally { if (Archive != null) Archive.Dispose(); }
             }
         }
     }

@@ -114,6 +114,8 @@ namespace MS3Config
             _changed = true;
             _imageSize = newImage.Size;
             newImage.Save(ImagePath, System.Drawing.Imaging.ImageFormat.Bmp, true);
+            if (Expanded)
+                _thumb = new BitmapEx(BitmapEx.LoadScaledBitmap(ImagePath, ThumbSize), ThumbPath);
         }
 
         /// <summary>
@@ -182,6 +184,10 @@ namespace MS3Config
                         _changed = false;
                         T = true;
                     }
+                    // A regenerated thumbnail is rebuilt from the archived image, unless the
+                    // cached image is a newer local edit, whose thumbnail is built from it below.
+                    else if (type == SkinEditor.RefreshType.RegenerateThumb)
+                        T = Archive[FileName] != null && !(ImagePath.Exists && ImagePath.Modified > Archive[FileName].LastModified);
                     else if (ThumbPath.Exists)
                     {
                         if (Archive[ThumbPath.File] != null)

@@ -242,6 +242,8 @@ namespace MS3Config
                     // ListViewItem keys outlive their rows.
                     _dictionary.Clear();
                     base.Items.Clear();
+                    foreach (ImageList thumbs in new[] { _largeThumbs, _mediumThumbs, _smallThumbs })
+                        if (thumbs != null) thumbs.Dispose();
                     _largeThumbs = null;
                     _mediumThumbs = null;
                     _smallThumbs = null;
@@ -319,6 +321,8 @@ namespace MS3Config
 
                 // The item's text is updated in place, but every thumbnail list is thrown away and
                 // rebuilt from SkinEditor.
+                foreach (ImageList thumbs in new[] { _largeThumbs, _mediumThumbs, _smallThumbs })
+                    if (thumbs != null) thumbs.Dispose();
                 _largeThumbs = null;
                 _mediumThumbs = null;
                 _smallThumbs = null;

@@ -35,9 +35,9 @@ namespace MS3Config
 
                         if (Registry.GetStringValue(Registry.HKLM, @"Software\Spb Software House 2\Spb Mobile Shell\NowScreen\Panels\" + i.ToString(), "Name", ref name) == 0)
                         {
-                            // Colons are stripped from the stored name. Flush writes the name back
-                            // as ":" plus the name in upper case.
-                            AddChild(new PanelCarouselEntry(name.Replace(":", "")));
+                            // Colons and trailing nulls are stripped from the stored name. Flush
+                            // writes the name back as ":" plus the name in upper case.
+                            AddChild(new PanelCarouselEntry(name.Replace(":", "").Replace("\0", "")));
                         }
                         else
                         {

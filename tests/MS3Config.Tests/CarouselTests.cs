@@ -10,8 +10,12 @@ public class CarouselTests
     public void ReadsThePanelsInOrderAndWritesThemBack()
     {
         Harness.LayOutShell();
+        // The device's reads keep a string's trailing null.
+        using (RegistryKey home = Registry.LocalMachine.OpenSubKey(NowScreen + @"\Panels\0", true))
+            home.SetValue("Name", home.GetValue("Name") + "\0");
         PanelCarouselEditor carousel = new PanelCarouselEditor();
         Assert.Equal(4, carousel.Count);
+        Assert.Equal("HOME", carousel[0].Name);
         PanelCarouselEntry contacts = carousel[1];
         Assert.Equal("CONTACTS", contacts.Name);
         Assert.Equal("Favourite contacts", contacts.DisplayName);

@@ -76,12 +76,23 @@ public class ImageTests
             string cache = Path.Combine(Harness.Bin, "Cache");
             SkinImageListView images = Harness.Get<SkinImageListView>(form, "uiImageList");
 
+            // A refresh keeps a rename that is not saved yet.
+            MainForm.SEditor["Night"].Name = "Moon";
             File.Delete(Path.Combine(cache, "night.thm"));
             Harness.Click(form, "menuRefreshThumbs_Click");
             Assert.True(File.Exists(Path.Combine(cache, "night.thm")));
+            Assert.NotNull(MainForm.SEditor["Moon"]);
+            MainForm.SEditor["Moon"].Name = "Night";
 
+            // Regenerating rebuilds the thumbnail rather than taking the archived one.
             using (Bitmap dot = new Bitmap(1, 1))
                 dot.Save(Path.Combine(cache, "night.thm"), ImageFormat.Jpeg);
+            using (ZipFile zip = ZipFile.Read(Harness.Images))
+            {
+                zip.Password = "ARCHIVE_PASSWORD_PLACEHOLDER";
+                zip.UpdateFile(Path.Combine(cache, "night.thm"), "");
+                zip.Save();
+            }
             Harness.Click(form, "menuRegenerateThumbs_Click");
             using (Bitmap thumb = new Bitmap(Path.Combine(cache, "night.thm")))
                 Assert.Equal(128, thumb.Height);

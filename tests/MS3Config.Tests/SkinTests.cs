@@ -4,6 +4,7 @@ using System.Drawing.Imaging;
 using System.IO;
 using Ionic.Zip;
 using MS3Config;
+using obbeVo.Imaging;
 using Xunit;
 
 public class SkinTests
@@ -50,6 +51,13 @@ public class SkinTests
             night.Refresh();
             Assert.Equal(new Size(128, 128), night.Thumb.Size);
             Assert.False(File.Exists(thumb));
+
+            // A new image replaces the loaded thumbnail.
+            using (Bitmap wide = new Bitmap(20, 10))
+                wide.Save(Path.Combine(Harness.Bin, "wide.bmp"), ImageFormat.Bmp);
+            using (BitmapEx wide = new BitmapEx(Path.Combine(Harness.Bin, "wide.bmp")))
+                night.SetImage(wide);
+            Assert.Equal(new Size(128, 64), night.Thumb.Size);
         }
     }
 
