@@ -51,6 +51,7 @@ public class BrowseFormTests
                 Harness.Click(form, "uiDelete_Click");
                 Harness.Select(files, "old.txt");
                 Harness.Click(form, "uiRename_Click");
+                Key(form, (char)3);
                 Harness.Get<TextBox>(form, "uiRenameBox").Text = "new.txt";
                 Key(form, '\r');
                 seen.Add(files.Items.Count + " files");

@@ -1,6 +1,7 @@
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
 using Ionic.Zip;
@@ -29,13 +30,17 @@ public class ImageTests
             Assert.Equal(4, images.Count);
 
             Harness.Select(images, "imported");
+            DialogResult afterCopy = DialogResult.Abort;
             Harness.OnDialog(input =>
             {
+                input.GetType().GetMethod("uiText_KeyPress", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(input, new object[] { null, new KeyPressEventArgs((char)3) });
+                afterCopy = input.DialogResult;
                 ((TextInputPopUp)input).InputText = "Sunset";
                 Harness.Answer(DialogResult.No);
                 input.DialogResult = DialogResult.OK;
             });
             Harness.Click(form, "menuRename_Click");
+            Assert.Equal(DialogResult.None, afterCopy);
             Assert.Equal("Sunset", images.SelectedValue.Name);
 
             MainForm.CanvasColor = Color.Blue;

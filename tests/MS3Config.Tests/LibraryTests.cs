@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
+using Ionic.Zip;
 using MS3Config;
 using obbeVo.Common;
 using obbeVo.Diagnostics;
@@ -21,6 +22,10 @@ public class LibraryTests
         FilePath full = new FilePath(@"\Temp\new.txt");
         Assert.True(full.IsFull);
         Assert.Equal("new.txt", full.File.Full);
+        Assert.Equal(1, full.CompareTo(null));
+        Assert.True(full.CompareTo(@"\Temp\old.txt") < 0);
+        full.Full = @"\Temp\logs";
+        Assert.True(full.IsFolder);
 
         Assert.Equal(@"\a.txt", new FilePath(@"\", "a.txt").Full);
         Assert.Equal(@"dir\a.txt", new FilePath("dir", "a.txt").Full);
@@ -38,6 +43,10 @@ public class LibraryTests
         Assert.False(two.Copy(two));
         Assert.Equal("", two.Move(new FilePath(folder, "gone\\two.bin")).Full);
         Assert.True(two.Exists);
+        FilePath made = new FilePath(folder, "made.txt");
+        made.Delete();
+        made.Create();
+        Assert.True(made.Exists);
     }
 
     [Fact]
@@ -87,6 +96,7 @@ public class LibraryTests
                 }
                 values.Add(bar.Value);
                 using (new GP.Block(new GP.Identifier("inner"), "Not wanted", 1))
+                using (new GP.Block(new GP.Identifier("nested"), "Nested in the unwanted", 1))
                     GP.Inc();
                 values.Add(bar.Value);
             }
@@ -107,6 +117,13 @@ public class LibraryTests
                 catch (Exception inner) { throw new InvalidOperationException("outer", inner); }
             }
             catch (Exception E) { GL.Post("Logged", E); }
+            using (ZipFile zip = new ZipFile())
+            using (new GL.Block("Saving a zip", zip))
+            {
+                zip.AddEntry("a.txt", "a");
+                using (new GL.Block("Inside the zip's block")) { }
+                zip.Save(new MemoryStream());
+            }
         }
 
         string log;
@@ -116,6 +133,7 @@ public class LibraryTests
         Assert.Equal("{", lines[1]);
         Assert.Equal(new[] { "Logged", "Exception.  Type: System.InvalidOperationException", "{", "Message: outer", "Exception.  Type: System.ArgumentException", "{", "Message: inner" },
             lines.Skip(2).Take(7));
+        Assert.Contains("saving....", lines);
         Assert.Equal(lines.Count(line => line == "{"), lines.Count(line => line == "}"));
     }
 }

@@ -102,6 +102,7 @@ namespace obbeVo.Common
         if (value[value.Length - 1] == '\\')
         {
           _folderPath = value;
+          _fileName = "";
           return;
         }
 
@@ -112,6 +113,7 @@ namespace obbeVo.Common
           if (System.IO.Directory.Exists(value) || (System.IO.Path.GetExtension(value) ?? "") == "")
           {
             _folderPath = value;
+            _fileName = "";
             return;
           }
         _folderPath = (System.IO.Path.GetDirectoryName(value) ?? "");
@@ -192,12 +194,12 @@ namespace obbeVo.Common
 
     public override int GetHashCode()
     {
-      return ((object)_folderPath).GetHashCode() ^ ((object)_fileName).GetHashCode();
+      return Full.ToLower().GetHashCode();
     }
 
     public override bool Equals(object obj)
     {
-      return base.Equals(obj);
+      return obj is FilePath && this == (FilePath)obj;
     }
 
     public override string ToString()
@@ -238,7 +240,7 @@ namespace obbeVo.Common
         if (!this.Exists)
           System.IO.Directory.CreateDirectory(this.Full);
 
-      if (IsFile)
+      if (IsFull || IsFile)
         if (!this.Exists)
           System.IO.File.Create(this.Full).Close();
 
@@ -409,9 +411,9 @@ namespace obbeVo.Common
 
     public int CompareTo(object obj)
     {
-      if (obj.GetType() == typeof(FilePath))
+      if (obj is FilePath)
         return this.Full.CompareTo(((FilePath)obj).Full);
-      return this.CompareTo(obj);
+      return this.Full.CompareTo(obj);
     }
 
     public long Size()

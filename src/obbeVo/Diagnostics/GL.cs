@@ -41,6 +41,7 @@ namespace obbeVo.Diagnostics
 
     private static int Indent = 0;
     private static long ImportIndex = 0;
+    private static int ImportIndent = 0;
     /// <summary>
     /// Five spaces per level; e.g. Indent 2 gives ten spaces.
     /// </summary>
@@ -75,6 +76,7 @@ namespace obbeVo.Diagnostics
 			ImportSW = new StreamWriter(ms);
 			ImportIndex = 0;
 			Enter("Importing log: " + Message);
+			ImportIndent = Indent;
 
 			return ImportSW;
 		}
@@ -134,8 +136,9 @@ namespace obbeVo.Diagnostics
     private static void Exit()
     {
 			// Import output is copied before Indent drops, so it lands inside the import block's
-			// braces.
-			if (ImportSW != null)
+			// braces. Only the import block's own Exit does this; blocks inside it leave the writer
+			// open.
+			if (ImportSW != null && Indent == ImportIndent)
 			{
 				FlushImport();
 				ImportSW.Close();
@@ -179,7 +182,7 @@ namespace obbeVo.Diagnostics
       StackTraceCF stack = new StackTraceCF(ex.StackTrace);
       foreach(string Name in (string[])stack)
       {
-        Post(IndentString + Name);
+        Post(Name);
       }
       Exit();
       Exit();

@@ -425,9 +425,11 @@ namespace obbeVo.WinForms
 					this.Close();
 				}
 				break;
-			// Char 3 is Ctrl+C; it cancels the same way as Escape.
+			// Char 3 is Ctrl+C; it cancels the same way as Escape, but in the rename box it is left
+			// to the box to copy.
 			case (char)3:  // "Cancel" Key
 			case (char)27: // "Escape" Key
+				if (e.KeyChar == (char)3 && uiRenameBox.Focused) break;
 				// Cancel Dialog
 				e.Handled = true;
 				this.DialogResult = System.Windows.Forms.DialogResult.Cancel;

@@ -20,7 +20,8 @@ namespace obbeVo.WinForms
       this.Caption = Caption;
       // Caption height is one text line plus 15%, so it follows the real font rather than the
       // designer's fixed height.
-      uiCaption.Height = (int)(CreateGraphics().MeasureString("X", uiCaption.Font).Height * 1.15);
+      using (Graphics graphics = CreateGraphics())
+        uiCaption.Height = (int)(graphics.MeasureString("X", uiCaption.Font).Height * 1.15);
       this.Size = new Size(Size.Width, uiCaption.Height + uiProgress.Height);
       Center();
 
@@ -123,7 +124,8 @@ namespace obbeVo.WinForms
     {
       // There is no window border, so a 2-pixel frame is drawn inset by one pixel to stay inside
       // the form.
-      e.Graphics.DrawRectangle(new Pen(Color.Black, 2), new System.Drawing.Rectangle(1,1,Size.Width-3,Size.Height-3));
+      using (Pen pen = new Pen(Color.Black, 2))
+        e.Graphics.DrawRectangle(pen, new System.Drawing.Rectangle(1,1,Size.Width-3,Size.Height-3));
     }
     private void uiCaption_GotFocus(object sender, EventArgs e)
     {

@@ -26,6 +26,8 @@ namespace obbeVo.WinForms
         static FloatingProgressPopUp Floating;
         static Timer ClearStatusTimer;
         static Block _current;
+        // How many unwanted blocks are open; while any is, blocks opened inside it are unwanted too.
+        static int _unwanted;
 
 
         public static void SetTextBox(TextBox TextBox)
@@ -208,12 +210,12 @@ namespace obbeVo.WinForms
             }
             private bool CheckIfParentWantsMe()
             {
-                // With no active block this one becomes the outermost block. Otherwise it only
-                // takes over if the active block listed this exact Identifier instance, compared
-                // by reference and not by Name.
+                // With no active block this one becomes the outermost block, unless it is opened
+                // inside an unwanted block. Otherwise it only takes over if the active block
+                // listed this exact Identifier instance, compared by reference and not by Name.
                 if (_current == null)
                 {
-                    return true;
+                    return _unwanted == 0;
                 }
 
                 if (_current._wantedChildList == null)
@@ -250,6 +252,7 @@ namespace obbeVo.WinForms
                     // _current from _parent.
                     _parent = _current;
                     _current = null;
+                    _unwanted++;
                     return;
                 }
 
@@ -365,6 +368,8 @@ namespace obbeVo.WinForms
                 // Each call adds 100/Range. For example, Range 4 gives 25 per call. The value is
                 // clamped to 100 only at display.
                 ProgressPercentage += 100 / Range;
+                // The base moves with the progress, so the next child adds from here.
+                _zipLastEntryIndex = ProgressPercentage;
 
                 if (_parent != null)
                 {
@@ -387,18 +392,26 @@ namespace obbeVo.WinForms
 
                 if (_parent != null)
                 {
-                    //A child is saying I'm complete so we should add my proportion based on full progress (100/this)
-                    _parent.IncrementFromChild(100 / Range);
+                    //My own progress goes up as a child's, as Increment passes it
+                    _parent.IncrementFromChild(ProgressPercentage);
                 }
             }
 
             //Fires when the block is Disposed
             public void Complete()
             {
-                // A skipped block (see Start) only restores the active block pointer and does no
-                // GUI or parent work.
+                // The zip no longer reports to this block once it is done.
+                if (_zipImport != null)
+                {
+                    _zipImport.ExtractProgress -= new EventHandler<ExtractProgressEventArgs>(ExtractIncrement);
+                    _zipImport.SaveProgress -= new EventHandler<SaveProgressEventArgs>(SaveIncrement);
+                }
+
+                // A skipped block (see Start) only restores the active block pointer and its count
+                // and does no GUI or parent work.
                 if (_current == null)
                 {
+                    _unwanted--;
                     _current = _parent;
                     return;
                 }

@@ -35,7 +35,9 @@ namespace obbeVo.WinForms
       this.InputText = InputText;
 
       // Caption height is 1.15 lines of its font; e.g. 20 px text gives 23 px.
-      SizeF tmpSize = CreateGraphics().MeasureString("X", uiCaption.Font);
+      SizeF tmpSize;
+      using (Graphics graphics = CreateGraphics())
+        tmpSize = graphics.MeasureString("X", uiCaption.Font);
       uiCaption.Height = (int)((float)tmpSize.Height * 1.15); //Allow for a little vertical padding
 
       // Preselected so typing replaces the initial text.
@@ -114,7 +116,8 @@ namespace obbeVo.WinForms
     private void PopUpDialog_Paint(object sender, PaintEventArgs e)
     {
       //Draw border
-      e.Graphics.DrawRectangle(new Pen(Color.Black, 2), new Rectangle(1, 1, Size.Width - 3, Size.Height - 3));
+      using (Pen pen = new Pen(Color.Black, 2))
+        e.Graphics.DrawRectangle(pen, new Rectangle(1, 1, Size.Width - 3, Size.Height - 3));
     }
 
     private void uiCaption_GotFocus(object sender, EventArgs e)
@@ -125,8 +128,8 @@ namespace obbeVo.WinForms
 
     private void uiText_KeyPress(object sender, KeyPressEventArgs e)
     {
-      // Enter closes with OK, and Escape or Cancel closes with Cancel. Other keys reach the text
-      // box.
+      // Enter closes with OK, and Escape closes with Cancel. Other keys reach the text box, Ctrl+C
+      // (char 3, the same code as Keys.Cancel) too, so it copies.
       switch(e.KeyChar)
       {
         case (char)(int)Keys.Enter:
@@ -135,7 +138,6 @@ namespace obbeVo.WinForms
           break;
 
         case (char)(int)Keys.Escape:
-        case (char)(int)Keys.Cancel:
           DialogResult = DialogResult.Cancel;
           Close();
           break;
