@@ -392,7 +392,7 @@ namespace obbeVo.WinForms
 
                 if (_parent != null)
                 {
-                    //My own progress goes up as a child's, as Increment passes it
+                    //Pass my own progress up, as Increment does
                     _parent.IncrementFromChild(ProgressPercentage);
                 }
             }
