@@ -165,9 +165,9 @@ namespace obbeVo.WinForms
 			System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
 			System.Windows.Forms.Cursor.Show();
 			uiFolderTree.BeginUpdate();
-			TreeNode tN1 = uiFolderTree.Nodes.Add(GetDeepestFolderFromFilePath(RootFolder));
-			folders.Add(tN1, RootFolder);
-			TraverseFolderTree(tN1, 0);
+			TreeNode rootNode = uiFolderTree.Nodes.Add(GetDeepestFolderFromFilePath(RootFolder));
+			folders.Add(rootNode, RootFolder);
+			TraverseFolderTree(rootNode, 0);
 			uiFolderTree.Nodes[0].Expand();
 			if (this.Selectable == SelectableType.Folders)
 			{
@@ -187,17 +187,16 @@ namespace obbeVo.WinForms
 		{
 			System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
 			System.Windows.Forms.Cursor.Show();
-			FilePath[] files2;
+			FilePath[] folderFiles;
 			if (VisibleFilePatterns == null)
 			{
-				FilePath folder2 = folders[uiFolderTree.SelectedNode];
-				files2 = folder2.EnumerateFiles();
+				folderFiles = folders[uiFolderTree.SelectedNode].EnumerateFiles();
 			}
-			else files2 = folders[uiFolderTree.SelectedNode].EnumerateFiles(VisibleFilePatterns);
+			else folderFiles = folders[uiFolderTree.SelectedNode].EnumerateFiles(VisibleFilePatterns);
 			uiProgressBar.Value = 0;
 			// The maximum is the file count, so each loop pass adds one. With 0 files the bar
 			// shows briefly and is hidden again.
-			uiProgressBar.Maximum = files2.Count();
+			uiProgressBar.Maximum = folderFiles.Count();
 			// The bar is 75% of the form width, centred horizontally, and three quarters of the
 			// way down the free vertical space. For a 480-wide form it is 360 wide at Left 60.
 			uiProgressBar.Width = (int)(this.Width * 0.75);
@@ -215,7 +214,7 @@ namespace obbeVo.WinForms
 			// sharing an icon add it only once. It is rebuilt on every refresh because both image
 			// lists are cleared above.
 			Dictionary<int, int> systemIndices = new Dictionary<int, int>();
-			foreach (FilePath file in files2)
+			foreach (FilePath file in folderFiles)
 			{
 				// Subitems (size, type) are added only for Details and List views. Switching view
 				// therefore needs a full refresh, which the view menu handlers do.
@@ -226,9 +225,8 @@ namespace obbeVo.WinForms
 					case View.Details:
 					case View.List: // Name, Size, Type
 						LVI.SubItems.Add(file.SizeAsFormattedString());
-						// 0x400 is passed straight through as shell info flags; only szTypeName is
-						// read from the result.
-						var shFileInfo = file.GetShellInfo(0x400);
+						// Only szTypeName is read from the result.
+						var shFileInfo = file.GetShellInfo(FilePath.InfoFlags.TypeName);
 						LVI.SubItems.Add(shFileInfo.szTypeName);
 						AddFileImage(file, LVI, uiFileList.SmallImageList, obbeVo.Imaging.IconEx.SystemIconType.Small, systemIndices);
 						break;
@@ -343,11 +341,10 @@ namespace obbeVo.WinForms
 				// Clear the last node of any subnodes
 				lastNode.Nodes.Clear();
 				// Add subfolders to the last node
-				FilePath folder1 = folders[lastNode];
-				foreach (FilePath folder2 in folder1.EnumerateFolders())
+				foreach (FilePath subfolder in folders[lastNode].EnumerateFolders())
 				{
-					TreeNode tempNode = lastNode.Nodes.Add(GetDeepestFolderFromFilePath(folder2));
-					folders.Add(tempNode, folder2);
+					TreeNode tempNode = lastNode.Nodes.Add(GetDeepestFolderFromFilePath(subfolder));
+					folders.Add(tempNode, subfolder);
 					TraverseFolderTree(tempNode, Depth - 1);
 				}
 			}
@@ -403,12 +400,11 @@ namespace obbeVo.WinForms
 			{
 			// While the rename box has focus, Enter commits the rename instead of closing the
 			// dialog. The list text changes only if the moved path exists afterwards.
-			case (char)13: // "Enter" Key
+			case (char)Keys.Enter:
 				if (uiRenameBox.Focused)
 				{
 					FilePath oldPath = (FilePath)uiRenameBox.Tag;
-					FilePath newPath = (FilePath)uiRenameBox.Tag;
-					if (oldPath.Move(new FilePath(newPath.Folder, uiRenameBox.Text)).Exists)
+					if (oldPath.Move(new FilePath(oldPath.Folder, uiRenameBox.Text)).Exists)
 					{
 						// This assumes the selection has not changed while renaming; the LostFocus
 						// handler keeps focus in the box while it is visible.
@@ -425,11 +421,11 @@ namespace obbeVo.WinForms
 					this.Close();
 				}
 				break;
-			// Char 3 is Ctrl+C; it cancels the same way as Escape, but in the rename box it is left
-			// to the box to copy.
-			case (char)3:  // "Cancel" Key
-			case (char)27: // "Escape" Key
-				if (e.KeyChar == (char)3 && uiRenameBox.Focused) break;
+			// Char 3 (Keys.Cancel) is Ctrl+C; it cancels the same way as Escape, but in the rename
+			// box it is left to the box to copy.
+			case (char)Keys.Cancel:
+			case (char)Keys.Escape:
+				if (e.KeyChar == (char)Keys.Cancel && uiRenameBox.Focused) break;
 				// Cancel Dialog
 				e.Handled = true;
 				this.DialogResult = System.Windows.Forms.DialogResult.Cancel;
