@@ -146,7 +146,7 @@ namespace MS3Config
                         throw new Exception("Name does not match panel referenced by index");
                     }
                     
-                    int iHome = Registry.GetStringValue(
+                    int iDisplayName = Registry.GetStringValue(
                         Registry.HKLM, 
                         @"Software\Spb Software House 2\Spb Mobile Shell\NowScreen\Panels\" + Index.ToString(), 
                         "Text", 
@@ -154,7 +154,7 @@ namespace MS3Config
 
                     _displayName = _displayName.Replace("\0", "");
 
-                    int iName = Registry.GetStringValue(
+                    int iPanelFileName = Registry.GetStringValue(
                         Registry.HKLM, 
                         @"Software\Spb Software House 2\Spb Mobile Shell\NowScreen\Layouts\:" + Name.ToUpper(), 
                         "", 
@@ -172,7 +172,7 @@ namespace MS3Config
                     _manageFavsEnabled = Registry.GetDWORDValue(Registry.HKLM, @"Software\Spb Software House 2\Spb Mobile Shell\NowScreen\Panels\" + Index.ToString(), "ManageFavs", ref outValue32) == 0
                         && Convert.ToBoolean(outValue32);
 
-                    int iFileType = Registry.GetStringValue(
+                    int iMode = Registry.GetStringValue(
                         Registry.HKLM, 
                         @"Software\Spb Software House 2\Spb Mobile Shell\NowScreen\Layouts\:" + Name.ToUpper(), 
                         _panelFileName, 
@@ -189,7 +189,7 @@ namespace MS3Config
 
                     // The checks run after every read, so a failure can leave fields partly
                     // filled.
-                    if (iHome != 0 || iName != 0 || iFileType != 0)
+                    if (iDisplayName != 0 || iPanelFileName != 0 || iMode != 0)
                     {
                         throw new Exception("Registry key missing");
                     }

@@ -123,11 +123,11 @@ namespace obbeVo.WinForms
             {
                 // Values are clamped to 0..100 before reaching the control, so ProgressBar.Value
                 // never gets an out-of-range value. For example, 112.5 becomes 100.
-                if ((decimal)value < 0)
+                if (value < 0)
                 {
                     value = 0;
                 }
-                if ((decimal)value > 100)
+                if (value > 100)
                 {
                     value = 100;
                 }
@@ -169,7 +169,7 @@ namespace obbeVo.WinForms
             /// -1 marks a block with no base progress yet. IncrementFromChild takes its current
             /// progress as the base the first time a child reports.
             /// </summary>
-            decimal _zipLastEntryIndex = -1;
+            decimal _baseProgress = -1;
             decimal _zipEntryCount;
             ZipFile _zipImport;
             Block _parent;
@@ -308,7 +308,7 @@ namespace obbeVo.WinForms
                 _zipImport = Import;
                 // The zip base starts at 0 rather than -1, so IncrementFromChild will not re-seed
                 // it.
-                _zipLastEntryIndex = 0;
+                _baseProgress = 0;
 
                 _zipEntryCount = _zipImport.Count;
                 _zipImport.ExtractProgress += new EventHandler<ExtractProgressEventArgs>(ExtractIncrement);
@@ -324,15 +324,15 @@ namespace obbeVo.WinForms
                     // After each entry, progress moves up by Range/entries. For example, Range 100
                     // with 4 entries gives 25, 50, 75, 100. An EntriesTotal of 0 falls back to the
                     // count taken in Start.
-                    ProgressPercentage = _zipLastEntryIndex + Range / (e.EntriesTotal == 0? _zipEntryCount : e.EntriesTotal);
+                    ProgressPercentage = _baseProgress + Range / (e.EntriesTotal == 0? _zipEntryCount : e.EntriesTotal);
 
-                    _zipLastEntryIndex = ProgressPercentage;
+                    _baseProgress = ProgressPercentage;
                 }
                 if (e.EventType == ZipProgressEventType.Extracting_EntryBytesWritten)
                 {
                     // Within an entry, progress adds the entry's byte fraction times its share.
                     // For example, half of entry 2 of 4 gives 25 + 0.5*25 = 37.5.
-                    ProgressPercentage = _zipLastEntryIndex + (decimal)e.BytesTransferred / (decimal)e.TotalBytesToTransfer * (Range / _zipImport.Count());
+                    ProgressPercentage = _baseProgress + (decimal)e.BytesTransferred / (decimal)e.TotalBytesToTransfer * (Range / _zipImport.Count());
                 }
 
                 if (_parent != null)
@@ -347,13 +347,13 @@ namespace obbeVo.WinForms
                 {
                     // EntriesTotal is used directly, so a value of 0 throws DivideByZeroException
                     // with decimal operands.
-                    ProgressPercentage = _zipLastEntryIndex + Range / e.EntriesTotal;
+                    ProgressPercentage = _baseProgress + Range / e.EntriesTotal;
 
-                    _zipLastEntryIndex = ProgressPercentage;
+                    _baseProgress = ProgressPercentage;
                 }
                 if (e.EventType == ZipProgressEventType.Saving_EntryBytesRead)
                 {
-                    ProgressPercentage = _zipLastEntryIndex + 
+                    ProgressPercentage = _baseProgress + 
                         (decimal)e.BytesTransferred / (decimal)e.TotalBytesToTransfer * (Range / _zipImport.Count());
                 }
 
@@ -369,7 +369,7 @@ namespace obbeVo.WinForms
                 // clamped to 100 only at display.
                 ProgressPercentage += 100 / Range;
                 // The base moves with the progress, so the next child adds from here.
-                _zipLastEntryIndex = ProgressPercentage;
+                _baseProgress = ProgressPercentage;
 
                 if (_parent != null)
                 {
@@ -380,15 +380,15 @@ namespace obbeVo.WinForms
             //This is reserved for children
             private void IncrementFromChild(decimal Total)
             {
-                if (_zipLastEntryIndex == -1)
+                if (_baseProgress == -1)
                 {
-                    _zipLastEntryIndex = ProgressPercentage;
+                    _baseProgress = ProgressPercentage;
                 }
 
                 //Current progress will equal base progress plus portion based on total.
                 //Base progress will be zero if there was no zip file
                 //Total will be on a scale of 0-100
-                ProgressPercentage = (_zipLastEntryIndex == -1 ? 0 : _zipLastEntryIndex) + 100 / Range / 100 * Total;
+                ProgressPercentage = (_baseProgress == -1 ? 0 : _baseProgress) + 100 / Range / 100 * Total;
 
                 if (_parent != null)
                 {
@@ -447,7 +447,7 @@ namespace obbeVo.WinForms
 
                     // The parent's finished progress becomes its new base, so the next child adds
                     // from here instead of from the old base.
-                    _parent._zipLastEntryIndex = _parent._value;
+                    _parent._baseProgress = _parent._value;
                 }
 
                 //Return some meaning to _current
