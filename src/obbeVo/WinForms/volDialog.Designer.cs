@@ -26,6 +26,7 @@ namespace obbeVo.WinForms {
         internal static global::System.Resources.ResourceManager ResourceManager {
             get {
                 if (object.ReferenceEquals(resourceMan, null)) {
+                    // Without a lock, concurrent first calls may each build one.
                     global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("MS3Config.volDialog", typeof(volDialog).Assembly);
                     resourceMan = temp;
                 }
