@@ -195,16 +195,15 @@ namespace MS3Config {
 						if (pl == null) break;
 						switch (true) {
 							default: {
-									PanelEditor bg = pl;
-									if (bg[0] == null) {
+									if (pl[0] == null) {
 										return -1;
 									}
 									// This is an exact type match, so subclasses of
 									// AttributeChange also give -1.
-									if (bg[0].GetType() != typeof(PanelEditor.AttributeChange)) {
+									if (pl[0].GetType() != typeof(PanelEditor.AttributeChange)) {
 										return -1;
 									}
-									SkinImageHandler sih = this.SkinEditor[((PanelEditor.AttributeChange)(bg[0] as PanelEditor.AttributeChange)).Value];
+									SkinImageHandler sih = this.SkinEditor[((PanelEditor.AttributeChange)pl[0]).Value];
 									if (sih == null) {
 										return -1;
 									}

@@ -39,9 +39,9 @@ namespace MS3Config
     void UpdateScrollBars()
     {
       Color color = this.Color;
-      uiRedScrollBar.Value = (int)color.R;
-      uiGreenScrollBar.Value = (int)color.G;
-      uiBlueScrollBar.Value = (int)color.B;
+      uiRedScrollBar.Value = color.R;
+      uiGreenScrollBar.Value = color.G;
+      uiBlueScrollBar.Value = color.B;
     }
 
     void UpdateColor()

@@ -214,7 +214,7 @@ namespace MS3Config {
 									if (bg[0].GetType() != typeof(PanelEditor.AttributeChange)) {
 										return -1;
 									}
-									SkinImageHandler sih = this.SkinEditor[((PanelEditor.AttributeChange)(bg[0] as PanelEditor.AttributeChange)).Value];
+									SkinImageHandler sih = this.SkinEditor[((PanelEditor.AttributeChange)bg[0]).Value];
 									if (sih == null) {
 										return -1;
 									}

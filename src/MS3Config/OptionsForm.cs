@@ -248,8 +248,7 @@ namespace MS3Config {
         /// </summary>
         private void uiRestoreStockImageArchive_Click(object sender, EventArgs e) {
             if (MessageBox.Show("This action will permanently over-write your images with the included MS3 Config images ... Continue?", "Warning", MessageBoxButtons.YesNo, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1) == DialogResult.Yes) {
-                FilePath tempFile = new FilePath(MainForm.MS3CInstallPath, "MS3Config.dat");
-                tempFile.Copy(new FilePath(MainForm.SpbMS3InstallPath, "MS3Config.dat"), true);
+                new FilePath(MainForm.MS3CInstallPath, "MS3Config.dat").Copy(new FilePath(MainForm.SpbMS3InstallPath, "MS3Config.dat"), true);
 
                 // The old editor is dropped and collected before a new one opens the same archive
                 // path.
@@ -311,7 +310,7 @@ namespace MS3Config {
         /// </summary>
         private void uiBackup_Click(object sender, System.EventArgs e) {
             using (Block G = new Block(GPI, "Backing up theme files", 4)) {
-                using (GL.Block L = new GL.Block()) {
+                using (new GL.Block()) {
 
                     try {
 
@@ -364,7 +363,7 @@ namespace MS3Config {
         /// </summary>
         private void uiRestore_Click(object sender, EventArgs e) {
             using (Block G = new Block(GPI, "Restoring theme files", 4)) {
-                using (GL.Block L = new GL.Block()) {
+                using (new GL.Block()) {
 
                     try {
                         if (!new FilePath(MainForm.MS3CInstallPath, "backupa").Exists && !new FilePath(MainForm.MS3CInstallPath, "backupb").Exists) {
@@ -428,10 +427,10 @@ namespace MS3Config {
         /// The picker opens with the current colour, and the colour is stored only on OK.
         /// </summary>
         private void uiChooseCanvasColor_Click(object sender, EventArgs e) {
-            ColorPickerForm ScP = new ColorPickerForm();
-            ScP.Color = MainForm.CanvasColor;
-            if (ScP.ShowDialog() == DialogResult.OK) {
-                MainForm.CanvasColor = ScP.Color;
+            ColorPickerForm picker = new ColorPickerForm();
+            picker.Color = MainForm.CanvasColor;
+            if (picker.ShowDialog() == DialogResult.OK) {
+                MainForm.CanvasColor = picker.Color;
             }
 
 

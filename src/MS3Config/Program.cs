@@ -85,8 +85,8 @@ namespace MS3Config {
 
 					#region -RESTORESTOCKSTATES
 					case "-restorestockstates":
-						using (GL.Block bg = new GL.Block("Restoring stock panel states")) {
-							using (GP.Block gp = new GP.Block(panelEditorCollection.GPI, "Restoring stock panel states", 2, panelEditorCollection.GPI)) {
+						using (new GL.Block("Restoring stock panel states")) {
+							using (new GP.Block(panelEditorCollection.GPI, "Restoring stock panel states", 2, panelEditorCollection.GPI)) {
 								// The stock states file overwrites the cached one before
 								// DeSerializeSelf runs.
 								new FilePath(MainForm.MS3CInstallPath, "MS3CStockPanelStates.xml").Copy(new FilePath(MainForm.MS3CCachePath, "MS3CPanelStates.xml"), true);

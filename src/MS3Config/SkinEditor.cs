@@ -180,7 +180,7 @@ namespace MS3Config
 
                     // Each node needs Name and Image attributes, and its Image must be an archive
                     // entry. Otherwise loading stops with an exception.
-                    AddChild(new SkinImageHandler((Node.Attributes["Name"] as XmlAttribute).Value, (Node.Attributes["Image"] as XmlAttribute).Value, Archive[((XmlAttribute)Node.Attributes["Image"]).Value].LastModified, s));
+                    AddChild(new SkinImageHandler(Node.Attributes["Name"].Value, Node.Attributes["Image"].Value, Archive[Node.Attributes["Image"].Value].LastModified, s));
                 }
             }
 

@@ -129,10 +129,9 @@ namespace MS3Config
             if (Thumb != null)
                 Thumb.Save(System.Drawing.Imaging.ImageFormat.Jpeg, false);
 
-            FilePath image = ImagePath;
             // With no cached image the archive copy is kept and this image's changed flag stays
             // set. The image must still exist in one of the two places.
-            if (!image.Exists)
+            if (!ImagePath.Exists)
             {
                 if (Archive[FileName] == null)
                     throw new System.IO.FileNotFoundException(FileName + " does not exist in cache or archive");

@@ -220,7 +220,7 @@ namespace MS3Config
         {
             BeginUpdate();
 
-            using (obbeVo.Diagnostics.GL.Block GL = new obbeVo.Diagnostics.GL.Block())
+            using (new obbeVo.Diagnostics.GL.Block())
             using (new obbeVo.WinForms.GP.Block(
                 GPI,
                 "Populating image list",

@@ -135,7 +135,7 @@ namespace obbeVo.Common
 
     public FilePath FileWithoutExtension
     {
-      get { return System.IO.Path.GetFileNameWithoutExtension(_fileName) as string; }
+      get { return System.IO.Path.GetFileNameWithoutExtension(_fileName); }
       // The current extension, already lower-cased, is kept after the new name.
       set { _fileName = value + this.Extension; }
     }
@@ -167,8 +167,8 @@ namespace obbeVo.Common
       _fileName = "";
       // Each part passes through the one-string parser and is read back through Full before it is
       // stored.
-      this.Folder = (FilePath)folder;
-      this.File = (FilePath)file;
+      this.Folder = folder;
+      this.File = file;
     }
 
     public static implicit operator string(FilePath Path)
@@ -227,9 +227,9 @@ namespace obbeVo.Common
       get
       {
         if (IsFull || IsFile)
-          return System.IO.File.Exists((string)this);
+          return System.IO.File.Exists(this);
         if (IsFolder)
-          return System.IO.Directory.Exists((string)this);
+          return System.IO.Directory.Exists(this);
         return false;
       }
     }
@@ -374,14 +374,14 @@ namespace obbeVo.Common
       }
 
       var result = new List<FilePath>();
-      foreach (string file in files.ToArray())
+      foreach (string file in files)
       {
         result.Add(new FilePath(file));
       }
 
-      FilePath[] left = result.ToArray();
-      Array.Sort(left);
-      return left;
+      FilePath[] sorted = result.ToArray();
+      Array.Sort(sorted);
+      return sorted;
     }
 
 

@@ -218,14 +218,14 @@ namespace obbeVo.Common
         }
         public virtual void DeSerializeSelf(XmlNode root, bool traverse)
         {
-            if (this.GetType().Name != (string)root.Name)
+            if (this.GetType().Name != root.Name)
             {
                 throw new Exception("Attempt to deserialize element of type (" + GetType().Name + ") with content of type (" + root.Name + ")");
             }
 
             if (root.Attributes["Name"] != null)
             {
-                _name = (string)root.Attributes["Name"].Value;
+                _name = root.Attributes["Name"].Value;
             }
 
             if (traverse)

@@ -86,7 +86,7 @@ namespace obbeVo.Diagnostics
 
 			ImportSW.Flush();
 			// Reading starts at ImportIndex, so lines already copied are not written again.
-			StreamReader sr = new StreamReader((MemoryStream)ImportSW.BaseStream);
+			StreamReader sr = new StreamReader(ImportSW.BaseStream);
 			sr.BaseStream.Seek(ImportIndex, SeekOrigin.Begin);
 			while (!(sr.EndOfStream))
 			{

@@ -38,7 +38,7 @@ namespace obbeVo.WinForms
       SizeF tmpSize;
       using (Graphics graphics = CreateGraphics())
         tmpSize = graphics.MeasureString("X", uiCaption.Font);
-      uiCaption.Height = (int)((float)tmpSize.Height * 1.15); //Allow for a little vertical padding
+      uiCaption.Height = (int)(tmpSize.Height * 1.15); //Allow for a little vertical padding
 
       // Preselected so typing replaces the initial text.
       uiText.SelectAll();
@@ -132,12 +132,12 @@ namespace obbeVo.WinForms
       // (char 3, the same code as Keys.Cancel) too, so it copies.
       switch(e.KeyChar)
       {
-        case (char)(int)Keys.Enter:
+        case (char)Keys.Enter:
           DialogResult = DialogResult.OK;
           Close();
           break;
 
-        case (char)(int)Keys.Escape:
+        case (char)Keys.Escape:
           DialogResult = DialogResult.Cancel;
           Close();
           break;
